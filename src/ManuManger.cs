@@ -17,7 +17,7 @@ public class ManuManger : MonoBehaviour {
 	}
 	public void gamePlayActive(){
 		Time.timeScale=1;
-		Global.ismainMenu=true;
+		Global.ismainMenu=false;
 		gamePlayManeger.SetActive(true);
 		gamePlay.SetActive(true);
 		levelhandlers.enabled=true;
