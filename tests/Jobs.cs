@@ -92,11 +92,11 @@ public class Jobs : GameTest {
 		Assert.True(Active(Cars + "DaligBox"));
 		Run(Cars + "DaligBox dailogBoxbtn btnBack");
 		Assert.False(Active(Cars + "DaligBox"));
-		Save("totalCoins", 600);
+		Save("totalCoins", 500);
 		Run(Cars + "Car2 btnGunPurchaseclick", Cars + "Car2 btnPlay");
 		Assert.Equal(1, Global.currentCar);
 		Assert.Equal("1", Saved("selectedGunIndex"));
-		Assert.Equal("100", Get<Text>(Cars + "rewardPanel").text);
+		Assert.Equal("0", Get<Text>(Cars + "rewardPanel").text);
 		Run(Cars + "rewardPanel btnCountinue");
 		Assert.False(Active(Cars + "rewardPanel"));
 		Run(Cars + "Car1 btnClick", Cars + "Car2 btnClick", Cars + "Car2 btnPlay", Cars + "rewardPanel btnStartGameclick");
