@@ -168,11 +168,18 @@ public class Jobs : GameTest {
 		var said = Run("enter Level/Track2/Finish Car1(Clone)");
 		Assert.Contains("fb_description=GameSuccess_2", said);
 		Assert.Equal(("3", "2", "3"), (Saved("unlockLevel"), Saved("selectedGunIndex"), Saved("selectedLevel")));
+		Assert.True(Active("SuccessRateUsDIalog"));
+		Run("GameSucces(Clone) BtnClicked btnNotNowRate");
+		Assert.False(Active("SuccessRateUsDIalog"));
+		Assert.Contains("LoadLevel Menu", Run("GameSucces(Clone) AnEvent RatusClose"));
+		Play(3);
+		Run("enter Level/Track2/Finish Car3(Clone)");
 		Assert.Contains("OpenURL " + Global.MarkeetLink, Run("GameSucces(Clone) BtnClicked btnRateus"));
 		Assert.False(Active("SuccessRateUsDIalog"));
 		Assert.Contains("LoadLevel Menu", Run("GameSucces(Clone) AnEvent GameSuccessClose"));
+		// Winning level 3 gave car 4.
 		Play(3);
-		Run("enter Level/Track2/Finish Car3(Clone)");
+		Run("enter Level/Track2/Finish Car4(Clone)");
 		Assert.False(Active("SuccessRateUsDIalog"));
 		Assert.Contains("LoadLevel Menu", Run("GameSucces(Clone) BtnClicked btnNext"));
 	}
