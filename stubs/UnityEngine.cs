@@ -404,7 +404,7 @@ namespace UnityEngine {
 
 	public class HideInInspector : Attribute {}
 
-	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0 }
+	public enum AndroidActivityIndicatorStyle { Large }
 
 	public static class Handheld {
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) {}

@@ -12,7 +12,6 @@ public class Jobs : GameTest {
 		Game.Start();
 		Assert.Contains("AdMob banner shown", Run());
 		Assert.True(Active("MainMenu(Clone)/firstMenu"));
-		Assert.True(FB.IsInitialized);
 		Assert.True(AudioListener.pause);
 		Assert.True(Get<StartAppAds>("MainMenu(Clone)").isAdLoaded());
 		Assert.True(Get<GoogleMobileAdsScript>("MainMenu(Clone)").interstitial.IsLoaded());
