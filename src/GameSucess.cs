@@ -31,6 +31,7 @@ public class GameSucess : MonoBehaviour {
 		if(!isTriger && other.gameObject.tag == playerTag){
 			
 			if (isSucess) {
+				isTriger = true;
 				Global.isSuccess = true;	
 			} else if (isCounter) {
 

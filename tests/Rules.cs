@@ -92,6 +92,10 @@ public class Rules : GameTest {
 		Run("enter Level/Track2/Finish Enemy2(Clone)", "enter Level/Track2/Finish Car1(Clone)");
 		Assert.True(Global.isGameOver);
 		Assert.False(Global.isSuccess);
+		Run("GameOver(Clone) BtnClicked btnGamOverRestart");
+		Play(2);
+		Run("enter Level/Track2/Finish Car1(Clone)", "enter Level/Track2/Finish Enemy2(Clone)");
+		Assert.False(Global.isGameOver);
 	}
 
 	[Fact]
