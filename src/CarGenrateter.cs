@@ -9,7 +9,7 @@ public class CarGenrateter : MonoBehaviour {
 	void Start () {
 		// Global.currentCar must index into objectToGenrate.
 		index = Global.currentCar;
-		GameObject e =Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity) as GameObject;
+		Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity);
 	}
 
 }

@@ -39,7 +39,7 @@ public class GeneratePoints : MonoBehaviour {
 			// be picked; an empty array would throw.
 			ObjectRoot randomRoot = objectRoot[Random.Range(0, objectRoot.Length)];
 			// Spawns with no rotation at the chosen root's generate point.
-			GameObject newObj = Instantiate(generateObjects[Random.Range(0, generateObjects.Length)], randomRoot.generatePoint.position, Quaternion.identity) as GameObject;
+			Instantiate(generateObjects[Random.Range(0, generateObjects.Length)], randomRoot.generatePoint.position, Quaternion.identity);
 		}
 	}
 
@@ -50,7 +50,7 @@ public class GeneratePoints : MonoBehaviour {
 			totalGeneratedObjs+=1;
 			
 			ObjectRoot randomRoot = objectRoot[Random.Range(0, objectRoot.Length)];
-			GameObject newObj = Instantiate(generateObjects[Random.Range(0, generateObjects.Length)], randomRoot.generatePoint.position, Quaternion.identity) as GameObject;
+			Instantiate(generateObjects[Random.Range(0, generateObjects.Length)], randomRoot.generatePoint.position, Quaternion.identity);
 		}
 		
 	}

@@ -70,7 +70,7 @@ public class levelHandler : MonoBehaviour {
 			// Global.currentCar must be a valid index into objectToGenrate, or Instantiate is
 			// never reached.
 			index = Global.currentCar;
-			GameObject e =Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity);
 
 			if(timer != null)
 			{
@@ -90,7 +90,7 @@ public class levelHandler : MonoBehaviour {
 		else if(selectedLevel == 2)
 		{
 			index = Global.currentCar;
-			GameObject e =Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity);
 			if(ObjectsShowInLevel2!=null)
 			{
 				foreach(GameObject item in ObjectsShowInLevel2)
@@ -106,7 +106,7 @@ public class levelHandler : MonoBehaviour {
 		else if(selectedLevel == 3)
 		{
 			index = Global.currentCar;
-			GameObject e =Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity);
 			if(timer != null)
 			{
 				Global.useTimer = true;
@@ -128,7 +128,7 @@ public class levelHandler : MonoBehaviour {
 		else if(selectedLevel == 4)
 		{
 			index = Global.currentCar;
-			GameObject e =Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity);
 			// Level 4 hides the level-2 scenery and shows the level-3 set instead.
 			if(ObjectsShowInLevel2!=null)
 			{
@@ -156,7 +156,7 @@ public class levelHandler : MonoBehaviour {
 		{
 			// Covers every level from 5 up; a level below 1 matches no branch and spawns no car.
 			index = Global.currentCar;
-			GameObject e =Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(objectToGenrate[index], genratePoint.transform.position,Quaternion.identity);
 			if(timer != null)
 			{
 				Global.useTimer = true;
