@@ -213,14 +213,12 @@ public class GamePlay : MonoBehaviour
 		// Waits a random delay of up to 0.3 seconds before the interstitial.
 		Invoke ("ShowAdInstertetial", UnityEngine.Random.Range(0f, 0.3f));
 
-		string eventName = "fb_mobile_activate_app";
-
 		var parameters = new Dictionary<string, object>();
 
 		// Optional Params
 		parameters.Add ("fb_description", "GameOver_"+selectedLevel);
 		FB.AppEvents.LogEvent(
-			eventName,
+			AppEventName.ActivatedApp,
 			null,
 			parameters);
 
@@ -251,14 +249,12 @@ public class GamePlay : MonoBehaviour
 
 	void GameSucessManu(){
 
-		string eventName = "fb_mobile_activate_app";
-
 		var parameters = new Dictionary<string, object>();
 
 		// Optional Params
 		parameters.Add ("fb_description", "GameSuccess_"+selectedLevel);
 		FB.AppEvents.LogEvent(
-			eventName,
+			AppEventName.ActivatedApp,
 			null,
 			parameters);
 
@@ -303,14 +299,12 @@ public class GamePlay : MonoBehaviour
 	/// </summary>
 	public void ButtonClicked(string btnName){
 
-		string eventName = "fb_mobile_activate_app";
-
 		var parameters = new Dictionary<string, object>();
 		parameters.Add("fb_description", btnName+ " gamePlayBtn");
 		// Optional Params
 
 		FB.AppEvents.LogEvent(
-			eventName,
+			AppEventName.ActivatedApp,
 			null,
 			parameters);
 

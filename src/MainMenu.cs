@@ -88,7 +88,7 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	public void ButtonClicked(string btnName)
 	{
-		FB.AppEvents.LogEvent("fb_mobile_activate_app",null,new Dictionary<string, object>(){{"fb_description", "MainMenuBtnClick_"+btnName}});	
+		FB.AppEvents.LogEvent(AppEventName.ActivatedApp,null,new Dictionary<string, object>(){{"fb_description", "MainMenuBtnClick_"+btnName}});	
 		switch (btnName)
 		{
 		case "btnPlay":
