@@ -258,12 +258,12 @@ public class GamePlay : MonoBehaviour
 			null,
 			parameters);
 
-		int unlsocedLevel = SecurePlayerPrefs.GetInt ("unlockLevel", "1", Global.PASSWORD);
+		int unlockedLevel = SecurePlayerPrefs.GetInt ("unlockLevel", "1", Global.PASSWORD);
 
 		// Unlocking only advances when the highest unlocked level is won, so replaying an earlier
 		// level changes nothing. Winning level 2 with unlockLevel 2 stores unlockLevel 3 and
 		// selectedGunIndex 2.
-		if (selectedLevel == unlsocedLevel) {
+		if (selectedLevel == unlockedLevel) {
 			SecurePlayerPrefs.SetString ("unlockLevel", (selectedLevel + 1) + string.Empty,Global.PASSWORD);
 			// Only levels 1 to 3 set a gun index.
 			if (selectedLevel + 1 <= 4) {

@@ -55,16 +55,16 @@ public class GameSucess : MonoBehaviour {
 				print ("objecShow");
 				if (ObjectsShow != null) {
 					print ("show");
-					foreach (var objcek in ObjectsShow) {
-						objcek.SetActive (true);
+					foreach (var item in ObjectsShow) {
+						item.SetActive (true);
 					}
 				}
 
 
 				if (ObjectsHide != null) {
 					print ("hide");
-					foreach (var objcek in ObjectsHide) {
-						objcek.SetActive (false);
+					foreach (var item in ObjectsHide) {
+						item.SetActive (false);
 					}
 				}
 
@@ -75,16 +75,16 @@ public class GameSucess : MonoBehaviour {
 				isTriger = true;
 				if (ObjectsShow != null) {
 					print ("show");
-					foreach (var objcek in ObjectsShow) {
-						objcek.SetActive (true);
+					foreach (var item in ObjectsShow) {
+						item.SetActive (true);
 					}
 				}
 
 
 				if (ObjectsHide != null) {
 					print ("hide");
-					foreach (var objcek in ObjectsHide) {
-						objcek.SetActive (false);
+					foreach (var item in ObjectsHide) {
+						item.SetActive (false);
 					}
 				}
 			}

@@ -299,12 +299,12 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	private void ShowIntertitialOnEnd() {
 		
-		int adCountOnStart = SecurePlayerPrefs.GetInt("menuIntertitialOnEndShown", "2", Global.PASSWORD);
+		int adCountOnEnd = SecurePlayerPrefs.GetInt("menuIntertitialOnEndShown", "2", Global.PASSWORD);
 		
-		if (adCountOnStart % 2 == 0) {	
+		if (adCountOnEnd % 2 == 0) {	
 			if (googleMobileAdsScript.interstitial.IsLoaded()) {
 				googleMobileAdsScript.ShowInterstitial();
-				adCountOnStart++;
+				adCountOnEnd++;
 			}
 			else if (startAppAds.isAdLoaded()) {
 				startAppAds.showAd();
@@ -314,14 +314,14 @@ public class MainMenu : MonoBehaviour {
 			if (startAppAds.isAdLoaded()) {
 				startAppAds.showAd();
 				startAppAds.loadAd();
-				adCountOnStart++;
+				adCountOnEnd++;
 			}
 			else if (googleMobileAdsScript.interstitial.IsLoaded()) {
 				googleMobileAdsScript.ShowInterstitial();
 			}
 		}
 		
-		SecurePlayerPrefs.SetString("menuIntertitialOnEndShown",adCountOnStart+string.Empty, Global.PASSWORD);
+		SecurePlayerPrefs.SetString("menuIntertitialOnEndShown",adCountOnEnd+string.Empty, Global.PASSWORD);
 		PlayerPrefs.Save();	
 	}
 	
