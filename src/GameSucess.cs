@@ -20,7 +20,6 @@ public class GameSucess : MonoBehaviour {
 	public GameObject[] ObjectsShow;
 	public GameObject[] ObjectsHide;
 
-	[HideInInspector]
 	void Start(){
 		// Publishes this zone's lap target for the lap check.
 		Global.targetLap = lap;

@@ -12,7 +12,6 @@ public class LapCounter : MonoBehaviour {
 	int lapCount;
 	public string playerTag = "Player";
 
-	[HideInInspector]
 	void Start() {
 
 		Global.totalLap = lap;

@@ -402,8 +402,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class HideInInspector : Attribute {}
-
 	public enum AndroidActivityIndicatorStyle { Large }
 
 	public static class Handheld {
